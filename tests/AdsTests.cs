@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -60,12 +61,14 @@ public class AdsManagerTests : SceneTest
 	[Fact]
 	public void TheAdWaitsForItsDelayAndShouldWaitForAdsMeanwhile()
 	{
-		AdsManager manager = Manager(1, Android("<display delay=\"1\">onEndScreen</display><start>0</start><frequency>1</frequency>"));
+		// A device whose decimal mark is a comma reads the config's delay the same.
+		CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+		AdsManager manager = Manager(1, Android("<display delay=\"0.5\">onEndScreen</display><start>0</start><frequency>1</frequency>"));
 		manager.EndOfGame();
 		Assert.True(manager.ShouldWaitForAds());
-		Frames(30);
+		Frames(29);
 		Assert.Equal(0, Calls("displayInterstitial()"));
-		Frames(31);
+		Frames(2);
 		Assert.Equal(1, Calls("displayInterstitial()"));
 		Assert.True(manager.ShouldWaitForAds());
 		Frames(31);

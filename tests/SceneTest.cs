@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -9,7 +10,7 @@ using Xunit;
 // The Unity stand-in, PlayerPrefs and the game's statics are shared: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Begins each test from a cleared scene, PlayerPrefs and plug-in calls, by day on Android.</summary>
+/// <summary>Begins each test from a cleared scene, PlayerPrefs and plug-in calls, by day on Android, in the invariant culture.</summary>
 public abstract class SceneTest : IDisposable
 {
 	protected const string Main = "com.ralnozo.rollerpolar.Main.";
@@ -23,6 +24,7 @@ public abstract class SceneTest : IDisposable
 		AndroidJavaClass.calls.Clear();
 		GameSettings.colourScheme = GameSettings.SCHEME_DAY;
 		Application.platform = RuntimePlatform.Android;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
 	public void Dispose()

@@ -132,7 +132,7 @@ public class AdsManager : MonoBehaviour
 						displayMode = (paramsNode.InnerText == "onRestart") ? AdsDisplayMode.OnRestart : AdsDisplayMode.OnEndScreen;
 						if (paramsNode.Attributes.GetNamedItem("delay") != null)
 						{
-							delayBeforeDisplayingAd = float.Parse(paramsNode.Attributes.GetNamedItem("delay").Value);
+							delayBeforeDisplayingAd = float.Parse(paramsNode.Attributes.GetNamedItem("delay").Value, System.Globalization.CultureInfo.InvariantCulture);
 						}
 					} else
 					if (paramsNode.Name == ("enabled"))
