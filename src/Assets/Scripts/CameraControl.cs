@@ -68,14 +68,14 @@ public class CameraControl : MonoBehaviour {
 		// Shake the camera if over impact (small or big)
 		if (_shake) {
 			
-			int response = Random.Range (-1, 2);
-			float direction = 0.01f;
+			int direction = Random.Range (-1, 2);
+			float magnitude = 0.01f;
 			
-			pos.y = response * direction;
+			pos.y = direction * magnitude;
 			
 			if (pos.y == 0f) {
-				response = Random.Range (-1, 2);
-				pos.x = response * direction;
+				direction = Random.Range (-1, 2);
+				pos.x = direction * magnitude;
 			} else {
 				pos.x = 0f;
 			}
@@ -91,14 +91,14 @@ public class CameraControl : MonoBehaviour {
 			
 		} else if (_bigShake) {
 			
-			int response = Random.Range (-2, 2);
-			float direction = 0.02f;
+			int direction = Random.Range (-2, 2);
+			float magnitude = 0.02f;
 			
-			pos.y = response * direction;
+			pos.y = direction * magnitude;
 			
 			if (pos.y == 0f) {
-				response = Random.Range (-2, 2);
-				pos.x = response * direction;
+				direction = Random.Range (-2, 2);
+				pos.x = direction * magnitude;
 			} else {
 				
 				pos.x = 0f;
@@ -131,14 +131,14 @@ public class CameraControl : MonoBehaviour {
 	{
 		Vector3 pos = transform.position;
 		
-		int response = Random.Range (-1, 2);
-		float direction = 0.005f;
+		int direction = Random.Range (-1, 2);
+		float magnitude = 0.005f;
 		
-		pos.y = response * direction;
+		pos.y = direction * magnitude;
 		
 		if (pos.y == 0f) {
-			response = Random.Range (-1, 2);
-			pos.x = response * direction;
+			direction = Random.Range (-1, 2);
+			pos.x = direction * magnitude;
 		} else {
 			pos.x = 0f;
 		}
@@ -150,14 +150,14 @@ public class CameraControl : MonoBehaviour {
 	{
 		Vector3 pos = transform.position;
 		
-		int response = Random.Range (-1, 2);
-		float direction = 0.01f;
+		int direction = Random.Range (-1, 2);
+		float magnitude = 0.01f;
 		
-		pos.y = response * direction;
+		pos.y = direction * magnitude;
 		
 		if (pos.y == 0f) {
-			response = Random.Range (-1, 2);
-			pos.x = response * direction;
+			direction = Random.Range (-1, 2);
+			pos.x = direction * magnitude;
 		} else {
 			pos.x = 0f;
 		}
@@ -169,14 +169,14 @@ public class CameraControl : MonoBehaviour {
 	{
 		Vector3 pos = transform.position;
 		
-		int response = Random.Range (-1, 2);
-		float direction = 0.02f;
+		int direction = Random.Range (-1, 2);
+		float magnitude = 0.02f;
 		
-		pos.y = response * direction;
+		pos.y = direction * magnitude;
 		
 		if (pos.y == 0f) {
-			response = Random.Range (-1, 2);
-			pos.x = response * direction;
+			direction = Random.Range (-1, 2);
+			pos.x = direction * magnitude;
 		} else {
 			pos.x = 0f;
 		}
