@@ -47,9 +47,9 @@ public class PenguinAnimControl : MonoBehaviour {
 			Vector3 pos = transform.position;
 			pos.x += Random.Range(1, 5) * 0.05f;
 			pos.y += Random.Range(1, 3) * 0.05f;
-			float s = 1.5f * (Random.Range(1,10)*0.1f);
-			float sx = 1.5f * (Random.Range(5,10)*0.2f);
-			_gc.createTinySnowParticle(pos, new Vector2(s, sx) );    
+			float vx = 1.5f * (Random.Range(1,10)*0.1f);
+			float vy = 1.5f * (Random.Range(5,10)*0.2f);
+			_gc.createTinySnowParticle(pos, new Vector2(vx, vy) );    
 		}
 	}
 }
