@@ -111,7 +111,7 @@ public class Achievements : MonoBehaviour {
 				   bool100Trees,
 				   bool100Moose,
 				   bool100Beaver,
-				   boolSuperman,
+				   boolSnowman,
 				   boolTripHat,
 				   boolTripBird,
 				   boolTripPenguin,
