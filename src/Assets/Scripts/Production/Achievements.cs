@@ -313,11 +313,11 @@ public class Achievements : MonoBehaviour {
 		return true;
 	}
 	
-	public static void setPlayDay(bool b){
+	public static void setPlayDay(bool day){
 		if(getAchievement(id_DayNight)){
 			return;
 		}
-		if(b){
+		if(day){
 			_playDay = true;
 		}
 		else{
