@@ -29,7 +29,7 @@ public class AdsManager : MonoBehaviour
 	
 	#region -- Variables --
 	protected AdsMode mode = AdsMode.GameBased;
-	protected bool enabled = true;
+	protected bool adsEnabled = true;
 	protected int frequency = 3;
 	protected int currentSession;
 	
@@ -137,7 +137,7 @@ public class AdsManager : MonoBehaviour
 					} else
 					if (paramsNode.Name == ("enabled"))
 					{
-						enabled = (paramsNode.InnerText == "true") ? true : false;
+						adsEnabled = (paramsNode.InnerText == "true") ? true : false;
 					} else
 					if (paramsNode.Name == ("forceCrossPromotion"))
 					{
@@ -252,7 +252,7 @@ public class AdsManager : MonoBehaviour
 	public bool AreAdsRemoved()
 	{
 		string removeString = PlayerPrefs.GetString("AdsRemoved");
-		return removeString == "true" || !enabled;
+		return removeString == "true" || !adsEnabled;
 	}
 	
 	public bool ShouldWaitForAds()
