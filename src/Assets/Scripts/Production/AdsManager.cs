@@ -137,7 +137,7 @@ public class AdsManager : MonoBehaviour
 					} else
 					if (paramsNode.Name == ("enabled"))
 					{
-						adsEnabled = (paramsNode.InnerText == "true") ? true : false;
+						adsEnabled = (paramsNode.InnerText == "true");
 					} else
 					if (paramsNode.Name == ("forceCrossPromotion"))
 					{
