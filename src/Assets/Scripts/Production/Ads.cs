@@ -136,9 +136,8 @@ public class Ads : MonoBehaviour
 			return;	
 		}
 		
-		foreach(var node in templateNodeList.ChildNodes)
+		foreach(XmlNode xmlNode in templateNodeList.ChildNodes)
 		{
-			var xmlNode = (XmlNode) node;
 			if (xmlNode.Name == ("advert"))
 			{
 				if (xmlNode.Attributes.GetNamedItem("size") != null && xmlNode.Attributes.GetNamedItem("size").Value != adSizeIdentifier)
