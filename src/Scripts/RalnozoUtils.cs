@@ -253,7 +253,7 @@ public class RalnozoUtils : MonoBehaviour
 	/// </summary>
 	public static void RestoreInApp()
 	{
-		AndroidJavaClass cls = new AndroidJavaClass( "com.ralnozo.rollerpolar.Main" );
+		AndroidJavaClass cls = new AndroidJavaClass( packageName + ".Main" );
 		cls.CallStatic( "removeAds" );
 	}
 
